@@ -40,6 +40,6 @@ public class BasicTower : Tower
 
     private void Attack()
     {
-            ObjectToRotate.Target.SendMessage("TakeDamage", SkullShooter.EffectValue);
+            ObjectToRotate.Target.SendMessage("TakeDamage", (int)SkullShooter.EffectValue);
     }
 }

@@ -33,7 +33,7 @@ public class FlamerDamage : Tower
                 {
                     foreach (GameObject thing in objectsWithinRange)
                     {
-                        targetScript.Target.SendMessage("TakeDamage", FlameTower.EffectValue);
+                        targetScript.Target.SendMessage("TakeDamage", (int)FlameTower.EffectValue);
                         t = 0;
                     }
                 }
