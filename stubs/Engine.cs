@@ -5,6 +5,8 @@ using System.Collections;
 using System.Linq;
 using System.Collections.Generic;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace UnityEngine
 {
     public static class Engine

@@ -1,36 +1,137 @@
-using TMPro;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
+// Each job played as the player plays it, through the example's castle scene and commands.
 public class GameTests
 {
-    [Fact]
-    public void WaveOneWalksThePathAndCostsLives()
+    static GameManager Game => GameManager.Instance;
+
+    static string Play(params string[] commands)
     {
-        Engine.Reset();
-        var nodes = new GameSpaceNode[3];
-        for (int i = 2; i >= 0; i--)
-        {
-            nodes[i] = new GameObject().AddComponent<GameSpaceNode>();
-            nodes[i].transform.position = new Vector3(i * 2, 0, 0);
-            nodes[i].NextGameNode = i < 2 ? nodes[i + 1] : null;
-        }
-        var enemy = new GameObject { layer = 7 }.AddComponent<Enemy>();
-        enemy.rb = enemy.gameObject.AddComponent<Rigidbody>();
-        var manager = new GameObject().AddComponent<GameManager>();
-        manager.StartNodes = new[] { nodes[0] };
-        manager.EnemyToSpawn = enemy.gameObject;
-        manager.PlayButton = new GameObject();
-        manager.LivesText = manager.gameObject.AddComponent<TextMeshProUGUI>();
-        manager.MoneyText = manager.gameObject.AddComponent<TextMeshProUGUI>();
-        var ui = new GameObject().AddComponent<UIScript>();
-        Engine.Load(nodes[2].gameObject, nodes[1].gameObject, nodes[0].gameObject, manager.gameObject, ui.gameObject);
-        Engine.Step();
+        string shown = null;
+        foreach (var command in commands) shown = Program.Command(command);
+        return shown;
+    }
 
-        ui.PlayWaveButton();
-        for (int i = 0; i < 60 * 6; i++) Engine.Step();
+    static void Castle(params string[] commands)
+    {
+        Program.StartMenu();
+        Play("castle");
+        Play(commands);
+    }
 
-        Assert.Equal(97, manager.Health);
+    static List<T> All<T>() => Engine.scene.Select(g => g.GetComponent<T>()).Where(c => c != null).ToList();
+
+    [Fact]
+    public void MenuOpensTheCastleLevelAndQuits()
+    {
+        Program.StartMenu();
+        Assert.Equal("Lives: 100 Money: 1000 Buy", Play("castle"));
+        Program.StartMenu();
+        Play("quit");
+        Assert.True(Engine.quit);
+    }
+
+    [Fact]
+    public void WaveSpawnsThreeEnemiesPerWaveNumberThatWalkThePathAndCostLives()
+    {
+        Castle("play");
+        Assert.False(Game.PlayButton.activeSelf);
+        Assert.StartsWith("not", Play("play"));
+        Play("wait 12.3");
+        Assert.Equal(99, Game.Health);
+        Play("wait 0.6");
+        Assert.Equal(98, Game.Health);
+        Play("wait 0.6");
+        Assert.Equal(97, Game.Health);
         Assert.Equal(GameManager.GameState.Buy, GameManager.gameState);
+        Assert.True(Game.PlayButton.activeSelf);
+        Play("play", "wait 16");
+        Assert.Equal(91, Game.Health);
+    }
+
+    [Fact]
+    public void TowerModelIsPlacedOnTheGridUnlessBlockedOrTooDear()
+    {
+        Castle("shop", "buy basic", "buy flamer");
+        var model = Assert.Single(All<ModelTower>());
+        Play("mouse 6 5", "left");
+        Assert.Equal(0, model.Renderer.material.color.g);
+        Assert.Empty(All<BasicTower>());
+        Play("mouse 6.4 7.3", "left");
+        var tower = Assert.Single(All<BasicTower>());
+        Assert.Equal((6f, 7f), (tower.transform.position.x, tower.transform.position.z));
+        Assert.Equal(700, Game.Money);
+        Play("buy basic", "right");
+        Assert.Empty(All<ModelTower>());
+        Game.Money = 100;
+        Play("buy basic", "mouse 2 9", "left");
+        Assert.Equal(0, Assert.Single(All<ModelTower>()).Renderer.material.color.g);
+        Assert.Single(All<BasicTower>());
+        Assert.Equal(100, Game.Money);
+    }
+
+    [Fact]
+    public void BasicTowerKillsEnemiesForTheirReward()
+    {
+        Castle("shop", "buy basic", "mouse 6 7", "left", "play", "wait 15");
+        Assert.Equal((99, 702), (Game.Health, Game.Money));
+    }
+
+    [Fact]
+    public void FlamerBurnsTheEnemiesInItsRange()
+    {
+        Castle("shop", "buy flamer", "mouse 6 7", "left", "play", "wait 15");
+        Assert.Equal(100, Game.Health);
+        Assert.True(Game.Money > 600);
+    }
+
+    [Fact]
+    public void GhostTowerSlowsEnemiesInItsRangeOnly()
+    {
+        Castle("shop", "buy ghost", "mouse 6 7", "left", "play", "wait 3");
+        var enemy = All<Enemy>().First();
+        Assert.Equal(1, enemy.speedModifier);
+        Play("wait 2");
+        Assert.Equal(0.6f, enemy.speedModifier, 3);
+        Play("wait 8");
+        Assert.Equal(1, enemy.speedModifier, 3);
+    }
+
+    [Fact]
+    public void PumpkinPatchEarnsDuringWavesOnly()
+    {
+        Castle("shop", "buy pumpkin", "mouse 2 9", "left", "wait 6");
+        Assert.Equal(800, Game.Money);
+        Play("play", "wait 5.1");
+        Assert.Equal(803, Game.Money);
+    }
+
+    [Fact]
+    public void AutoRunStartsEachWaveUntilSwitchedOff()
+    {
+        Castle("auto", "wait 14");
+        Assert.Equal((97, GameManager.GameState.WaveSpawn), (Game.Health, GameManager.gameState));
+        Play("auto", "wait 17");
+        Assert.Equal((91, GameManager.GameState.Buy), (Game.Health, GameManager.gameState));
+    }
+
+    [Fact]
+    public void DoubleSpeedWalksThePathInHalfTheFrames()
+    {
+        Castle("speed 2", "play", "wait 6.15");
+        Assert.Equal(99, Game.Health);
+    }
+
+    [Fact]
+    public void ShopButtonShowsThePanelAndCloseHidesIt()
+    {
+        Castle("shop");
+        Assert.Equal((true, false), (Program.shopPanel.activeSelf, Program.shopButton.activeSelf));
+        Assert.StartsWith("not", Play("shop"));
+        Play("close");
+        Assert.Equal((false, true), (Program.shopPanel.activeSelf, Program.shopButton.activeSelf));
     }
 }
