@@ -283,7 +283,7 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) => Euler(0, (float)(Math.Atan2(forward.x, forward.z) * 180 / Math.PI), 0);
 
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => 
+        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) =>
             Euler(0, a.y + (((b.y - a.y) % 360 + 540) % 360 - 180) * Mathf.Clamp01(t), 0);
     }
 }
