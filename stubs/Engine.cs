@@ -37,7 +37,7 @@ namespace UnityEngine
             Time.deltaTime = Time.timeScale / 60f;
             time += Time.deltaTime;
             frame++;
-            var behaviours = scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            var behaviours = Live<MonoBehaviour>();
             foreach (var b in behaviours.Where(b => !b.started)) { b.started = true; b.Call("Start"); }
             foreach (var b in behaviours) if (!b.destroyed) b.Call("FixedUpdate");
             Triggers();
@@ -79,12 +79,12 @@ namespace UnityEngine
             else ((Component)o).gameObject.components.Remove((Component)o);
         }
 
-        internal static List<Collider> Colliders() =>
-            scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Collider>()).ToList();
+        // The components of type T on the active objects of the running scene.
+        internal static List<T> Live<T>() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToList();
 
         static void Triggers()
         {
-            var colliders = Colliders();
+            var colliders = Live<Collider>();
             var now = new List<(Collider a, Collider b)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)

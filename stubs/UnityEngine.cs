@@ -188,7 +188,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             bool found = false;
-            foreach (var c in Engine.Colliders())
+            foreach (var c in Engine.Live<Collider>())
                 if ((layerMask & 1 << c.gameObject.layer) != 0 && c.Hit(ray, maxDistance, out float near))
                 {
                     maxDistance = near;
@@ -202,7 +202,7 @@ namespace UnityEngine
     // The scene's camera looks straight down; one screen pixel is one world unit (screen x, y to world x, z).
     public class Camera : Component
     {
-        public static Camera main => Engine.scene.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Engine.Live<Camera>().FirstOrDefault();
 
         public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x, transform.position.y - p.z, p.y);
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -21,8 +20,6 @@ public class GameTests
         Play("castle");
         Play(commands);
     }
-
-    static List<T> All<T>() => Engine.scene.Select(g => g.GetComponent<T>()).Where(c => c != null).ToList();
 
     [Fact]
     public void MenuOpensTheCastleLevelAndQuits()
@@ -56,20 +53,20 @@ public class GameTests
     public void TowerModelIsPlacedOnTheGridUnlessBlockedOrTooDear()
     {
         Castle("shop", "buy basic", "buy flamer");
-        var model = Assert.Single(All<ModelTower>());
+        var model = Assert.Single(Engine.Live<ModelTower>());
         Play("mouse 6 5", "left");
         Assert.Equal(0, model.Renderer.material.color.g);
-        Assert.Empty(All<BasicTower>());
+        Assert.Empty(Engine.Live<BasicTower>());
         Play("mouse 6.4 7.3", "left");
-        var tower = Assert.Single(All<BasicTower>());
+        var tower = Assert.Single(Engine.Live<BasicTower>());
         Assert.Equal((6f, 7f), (tower.transform.position.x, tower.transform.position.z));
         Assert.Equal(700, Game.Money);
         Play("buy basic", "right");
-        Assert.Empty(All<ModelTower>());
+        Assert.Empty(Engine.Live<ModelTower>());
         Game.Money = 100;
         Play("buy basic", "mouse 2 9", "left");
-        Assert.Equal(0, Assert.Single(All<ModelTower>()).Renderer.material.color.g);
-        Assert.Single(All<BasicTower>());
+        Assert.Equal(0, Assert.Single(Engine.Live<ModelTower>()).Renderer.material.color.g);
+        Assert.Single(Engine.Live<BasicTower>());
         Assert.Equal(100, Game.Money);
     }
 
@@ -92,7 +89,7 @@ public class GameTests
     public void GhostTowerSlowsEnemiesInItsRangeOnly()
     {
         Castle("shop", "buy ghost", "mouse 6 7", "left", "play", "wait 3");
-        var enemy = All<Enemy>().First();
+        var enemy = Engine.Live<Enemy>().First();
         Assert.Equal(1, enemy.speedModifier);
         Play("wait 2");
         Assert.Equal(0.6f, enemy.speedModifier, 3);
