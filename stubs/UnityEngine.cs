@@ -68,6 +68,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value)
         {
+            if (destroyed) throw new InvalidOperationException("The object was destroyed, but is still used.");
             if (active)
                 foreach (var b in components.OfType<MonoBehaviour>().ToList()) b.Call(methodName, value);
         }

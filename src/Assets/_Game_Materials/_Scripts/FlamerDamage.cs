@@ -31,9 +31,10 @@ public class FlamerDamage : Tower
 
                 if (t >= FlameTower.EffectInterval)
                 {
+                    objectsWithinRange.RemoveAll(thing => thing == null);
                     foreach (GameObject thing in objectsWithinRange)
                     {
-                        targetScript.Target.SendMessage("TakeDamage", (int)FlameTower.EffectValue);
+                        thing.SendMessage("TakeDamage", (int)FlameTower.EffectValue);
                         t = 0;
                     }
                 }
