@@ -75,14 +75,22 @@ public class GameTests
     {
         Castle("shop", "buy basic", "mouse 6 7", "left", "play", "wait 15");
         Assert.Equal((99, 702), (Game.Health, Game.Money));
+        Castle("play", "wait 1");
+        var enemy = Engine.Live<Enemy>().First();
+        enemy.TakeDamage(2);
+        enemy.TakeDamage(2);
+        Play("wait 1");
+        Assert.Equal(1001, Game.Money);
     }
 
     [Fact]
     public void FlamerBurnsTheEnemiesInItsRange()
     {
-        Castle("shop", "buy flamer", "mouse 6 7", "left", "play", "wait 15");
+        Castle("shop", "buy flamer", "mouse 6 7", "left", "play", "wait 4.5");
+        Assert.Equal(new[] { 1, 1, 2 }, Engine.Live<Enemy>().Select(enemy => enemy.Health));
+        Play("wait 10.5");
         Assert.Equal(100, Game.Health);
-        Assert.True(Game.Money > 600);
+        Assert.Equal(603, Game.Money);
     }
 
     [Fact]

@@ -41,6 +41,11 @@ public class Enemy : MonoBehaviour
 
     public void TakeDamage(int damage)
     {
+        if (Health <= 0 || toNode == null)
+        {
+            return;
+        }
+
         Health -= damage;
 
         if (Health <= 0)
