@@ -47,6 +47,10 @@ public class GameTests
         Assert.True(Game.PlayButton.activeSelf);
         Play("play", "wait 16");
         Assert.Equal(91, Game.Health);
+        Castle("shop", "buy flamer", "mouse 1 7", "left", "buy flamer", "mouse 1 3", "left", "play", "wait 1.1");
+        Assert.Equal(GameManager.GameState.WaveSpawn, GameManager.gameState);
+        Play("wait 1.5", "play", "wait 4");
+        Assert.Equal((209, GameManager.GameState.Buy), (Game.Money, GameManager.gameState));
     }
 
     [Fact]

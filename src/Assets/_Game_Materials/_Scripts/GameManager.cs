@@ -98,6 +98,7 @@ public class GameManager : MonoBehaviour
     IEnumerator SpawnWave()
     {
         waveCount++;
+        enemySpawning = true;
         int idealEnemyCount = waveCount * 3;
 
         foreach (GameSpaceNode n in StartNodes)
@@ -109,6 +110,8 @@ public class GameManager : MonoBehaviour
             }
         }
 
+        enemySpawning = false;
+        WaveChecker();
         yield return null;
 
     }
@@ -142,7 +145,7 @@ public class GameManager : MonoBehaviour
     
     public void WaveChecker()
     {
-        if(enemyCount <= 0)
+        if(enemyCount <= 0 && !enemySpawning)
         {
             enemyCount = 0;
             ChangeGameState(GameState.Buy);
