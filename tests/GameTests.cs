@@ -26,6 +26,9 @@ public class GameTests
     {
         Program.StartMenu();
         Assert.Equal("Lives: 100 Money: 1000 Buy", Play("castle"));
+        Program.ui.LoadCastleLevel();
+        Engine.Step();
+        Assert.True(Game.LivesText != null);
         Program.StartMenu();
         Play("quit");
         Assert.True(Engine.quit);

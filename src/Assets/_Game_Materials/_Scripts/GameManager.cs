@@ -45,7 +45,8 @@ public class GameManager : MonoBehaviour
 
         else if(Instance != this)
         {
-            Destroy(this);
+            Destroy(Instance.gameObject);
+            Instance = this;
         }
 
         DontDestroyOnLoad(gameObject);
