@@ -31,10 +31,10 @@ public class FlamerDamage : Tower
 
                 if (t >= FlameTower.EffectInterval)
                 {
-                    objectsWithinRange.RemoveAll(thing => thing == null);
-                    foreach (GameObject thing in objectsWithinRange)
+                    objectsWithinRange.RemoveAll(enemy => enemy == null);
+                    foreach (GameObject enemy in objectsWithinRange)
                     {
-                        thing.SendMessage("TakeDamage", (int)FlameTower.EffectValue);
+                        enemy.SendMessage("TakeDamage", (int)FlameTower.EffectValue);
                         t = 0;
                     }
                 }

@@ -120,8 +120,8 @@ public class GameManager : MonoBehaviour
     private void SpawnEnemy(GameSpaceNode n)
     {
         enemyCount++;
-        GameObject thing = Instantiate(EnemyToSpawn, n.MyNode.nodePosition, Quaternion.identity);
-        Enemy enemy = thing.GetComponent<Enemy>();
+        GameObject enemyObject = Instantiate(EnemyToSpawn, n.MyNode.nodePosition, Quaternion.identity);
+        Enemy enemy = enemyObject.GetComponent<Enemy>();
         enemy.EnemySpawn(n);
     }
 

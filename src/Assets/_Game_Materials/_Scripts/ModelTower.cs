@@ -43,10 +43,10 @@ public class ModelTower : MonoBehaviour
 
         if (isBlocked)
         {
-            Color thing = Color.red;
-            thing.a = defaultColor.a;
+            Color blockedColor = Color.red;
+            blockedColor.a = defaultColor.a;
             isColliding = true;
-            Renderer.material.color = thing;
+            Renderer.material.color = blockedColor;
         }
         else
         {
@@ -104,12 +104,12 @@ public class ModelTower : MonoBehaviour
 
     public Vector3 GridLock(Vector3 position)
     {
-        Vector3 thing = position;
+        Vector3 lockedPosition = position;
 
-        thing.x = Mathf.Round(position.x / GridLockAccuracy) * GridLockAccuracy;
-        thing.z = Mathf.Round(position.z / GridLockAccuracy) * GridLockAccuracy;
+        lockedPosition.x = Mathf.Round(position.x / GridLockAccuracy) * GridLockAccuracy;
+        lockedPosition.z = Mathf.Round(position.z / GridLockAccuracy) * GridLockAccuracy;
 
-        return thing;
+        return lockedPosition;
     }
 
 
