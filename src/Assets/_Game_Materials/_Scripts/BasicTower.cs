@@ -8,7 +8,7 @@ public class BasicTower : Tower
     public RaycastHit hit;
     public LayerMask mask;
 
-    private TargetingTower ObjectToRotate;
+    private TargetingTower targetScript;
 
     public BasicTower() : base(3, 3)
     {
@@ -16,16 +16,16 @@ public class BasicTower : Tower
 
     private void Start()
     {
-        ObjectToRotate = gameObject.GetComponent<TargetingTower>();
+        targetScript = gameObject.GetComponent<TargetingTower>();
         SkullShooter = new BasicTower();
     }
 
     private void Update()
     {
 
-        if (ObjectToRotate.isTargeting)
+        if (targetScript.isTargeting)
         {
-            if (ObjectToRotate.Target != null) 
+            if (targetScript.Target != null) 
             {
                 t += Time.deltaTime;
 
@@ -40,6 +40,6 @@ public class BasicTower : Tower
 
     private void Attack()
     {
-            ObjectToRotate.Target.SendMessage("TakeDamage", (int)SkullShooter.EffectValue);
+            targetScript.Target.SendMessage("TakeDamage", (int)SkullShooter.EffectValue);
     }
 }
