@@ -63,7 +63,7 @@ public class ModelTower : MonoBehaviour
         if (Input.GetMouseButtonDown(0) == true && isColliding == false && GameManager.Instance.Money >= cost)
         {
             Instantiate(GameTower, worldPosition, Quaternion.identity);
-            GameManager.Instance.MoneyEdit(-(cost));
+            GameManager.Instance.MoneyEdit(-cost);
             GameManager.canGetModelTower = true;
             Destroy(gameObject);
         }
