@@ -8,7 +8,6 @@ public class ModelTower : MonoBehaviour
     public GameObject GameTower;
     public LayerMask IgnoreMe;
     private Vector3 worldPosition;
-    private Vector3 mousePos;
     private RaycastHit hit;
 
     public int cost = 2;
@@ -27,9 +26,6 @@ public class ModelTower : MonoBehaviour
 
     private void Update()
     {
-        mousePos = Input.mousePosition;
-        mousePos.z = 5;
-
         bool enoughMoney = cost <= GameManager.Instance.Money;
 
         bool isBlocked = collisions != null && collisions.Count >= 1 || !enoughMoney;
